@@ -36,6 +36,7 @@ public class GameController : MonoBehaviour
             // The static reference survives scene loads. If its object was destroyed, Unity's null
             // check is true and a new one is made.
             musicPlayer = Instantiate(musicplayerPrefab, Vector3.zero, Quaternion.identity);
+            DontDestroyOnLoad(musicPlayer);
         }
         musicPlayerSource = musicPlayer.GetComponent<AudioSource>();
         

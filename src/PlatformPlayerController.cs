@@ -30,8 +30,8 @@ public class PlatformPlayerController : MonoBehaviour
         //Stop player character if the level has been completed, triggering the backflip unless already backflipping
         if(GameController.hasLevelCompleted) {
             if(!backflipping) {
-                // Set every frame for as long as backflipping stays false.
                 animator.SetTrigger("backflip");
+                backflipping = true;
             }
             return;
         }

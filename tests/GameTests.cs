@@ -135,6 +135,41 @@ public class GameTests
     }
 
     [Fact]
+    public void LevelCompleteBackflipsOncePlaysTheCompleteMusicAndLoadsTheNextLevel()
+    {
+        StartGame();
+        var log = Play("right 120", "hover Crusher", "grab", "hover", "right 90", "jump", "right 190");
+        Assert.Contains("Instantiated PizzaParty(Clone) at (52.00, 2.00, 0.00)", log);
+        Assert.Contains("MusicPlayer(Clone) at (0.00, 0.00, 0.00) plays complete", log);
+        var stopped = Position("Player");
+        var badLineHeight = Position("BadLine").y;
+
+        // Once complete, the player, the bad line and the obstacle's timer stand still.
+        log = Play("hover Crusher", "grab", "right 150");
+        Assert.Equal(stopped, Position("Player"));
+        Assert.Equal(badLineHeight, Position("BadLine").y);
+        Assert.False(Find("Wall").activeSelf);
+        Assert.Single(Regex.Matches(log, "animator trigger backflip"));
+
+        log = Play("wait 30", "show");
+        Assert.Contains("Loaded scene End", log);
+        Assert.Contains("You got all the pizza!", log);
+        Assert.Equal(2, GameController.TotalScore);
+        Assert.Equal(2, GameController.TotalMaxScore);
+    }
+
+    [Fact]
+    public void MainMusicIsNotStartedOverByARestart()
+    {
+        StartGame();
+        var log = Play(toTheGap);
+        Assert.Contains("Restarting level...", log);
+        Assert.Single(Regex.Matches(log, "Instantiated MusicPlayer"));
+        Assert.Single(Regex.Matches(log, "plays main"));
+        Assert.Contains("MusicPlayer(Clone) at (0.00, 0.00, 0.00) plays main looped", log);
+    }
+
+    [Fact]
     public void EndScreenCountsTheMissedPizzaAfterThePlainParticle()
     {
         StartGame();
