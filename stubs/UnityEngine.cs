@@ -336,8 +336,8 @@ namespace UnityEngine
                 behaviour.started = true;
                 behaviour.Call("Start");
             }
-            foreach (var behaviour in GameObject.Live<MonoBehaviour>().Where(b => b.started))
-                if (behaviour && behaviour.enabled && behaviour.gameObject.activeSelf) behaviour.Call("Update");
+            foreach (var behaviour in GameObject.Live<MonoBehaviour>().Where(b => b.started && b.enabled))
+                behaviour.Call("Update");
             foreach (var controller in GameObject.Live<CharacterController>())
                 foreach (var trigger in GameObject.Live<Collider>().Where(c => c && c.isTrigger))
                     if (!controller.bounds.Overlaps(trigger.bounds)) controller.triggersInside.Remove(trigger);

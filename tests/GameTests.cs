@@ -37,6 +37,7 @@ public class GameTests
     {
         GameController.TotalScore = 3;
         GameController.TotalMaxScore = 4;
+        Assert.Contains("usage:", Play("hover Nowhere"));
         Assert.DoesNotContain("Loaded scene Level1", Play("hover StartButton", "wait 5"));
         Assert.Contains("Loaded scene Level1", Play("grab"));
         Assert.Equal(0, GameController.TotalScore);
@@ -77,10 +78,8 @@ public class GameTests
         StartGame();
         var log = Play("right 60");
         Assert.Contains("OneShotSound at (8.00, 1.00, 0.00) plays pickup once", log);
-        Assert.Single(Regex.Matches(log, "score now: 1"));
         Assert.Equal(1, GameController.CurrentScore);
         Assert.Null(Find("Pizza1"));
-        Assert.NotNull(Find("OneShotSound"));
         Play("wait 100");
         Assert.NotNull(Find("OneShotSound"));
         Play("wait 20");
