@@ -43,6 +43,7 @@ public static class Program
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         var target = words.Length > 1 ? GameObject.Find(words[1]) : null;
         var mapping = target ? target.GetComponent<LinearMapping>() : null;
+        var interactable = target ? target.GetComponent<Interactable>() : null;
         var values = words.Skip(2).Select(w => float.TryParse(w, out var v) ? v : float.NaN).ToArray();
         int frames = 0;
         switch (words.FirstOrDefault())
@@ -55,8 +56,8 @@ public static class Program
                 Input.buttonsDown.Add("Jump");
                 Run(1);
                 break;
-            case "hover" when hand && (words.Length == 1 || target && target.GetComponent<Interactable>()):
-                hand.hoveringInteractable = target ? target.GetComponent<Interactable>() : null;
+            case "hover" when hand && (words.Length == 1 || interactable):
+                hand.hoveringInteractable = interactable;
                 Run(1);
                 break;
             case "grab" when hand && words.Length == 1:
