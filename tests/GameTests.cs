@@ -26,11 +26,9 @@ public class GameTests
 
     string StartGame() => Play("hover StartButton", "grab");
 
-    static GameObject Find(string name) => GameObject.Find(name);
+    static Vector3 Position(string name) => GameObject.Find(name).transform.position;
 
-    static Vector3 Position(string name) => Find(name).transform.position;
-
-    static float Mapping(string name) => Find(name).GetComponent<LinearMapping>().value;
+    static float Mapping(string name) => GameObject.Find(name).GetComponent<LinearMapping>().value;
 
     [Fact]
     public void StartButtonResetsTotalsAndLoadsTheFirstLevelOnGrab()
@@ -50,10 +48,10 @@ public class GameTests
         StartGame();
         Play("right 60");
         Assert.Equal(8, Position("Player").x, 1);
-        Assert.Equal(180, Find("Model").transform.eulerAngles.y);
+        Assert.Equal(180, GameObject.Find("Model").transform.eulerAngles.y);
         Play("left 30");
         Assert.Equal(4, Position("Player").x, 1);
-        Assert.Equal(0, Find("Model").transform.eulerAngles.y);
+        Assert.Equal(0, GameObject.Find("Model").transform.eulerAngles.y);
         var log = Play("jump", "jump", "wait 10");
         Assert.Single(Regex.Matches(log, @"Player at .* plays jump[12] once"));
         Assert.True(Position("Player").y > 2);
@@ -79,11 +77,11 @@ public class GameTests
         var log = Play("right 60");
         Assert.Contains("OneShotSound at (8.00, 1.00, 0.00) plays pickup once", log);
         Assert.Equal(1, GameController.CurrentScore);
-        Assert.Null(Find("Pizza1"));
+        Assert.Null(GameObject.Find("Pizza1"));
         Play("wait 100");
-        Assert.NotNull(Find("OneShotSound"));
+        Assert.NotNull(GameObject.Find("OneShotSound"));
         Play("wait 20");
-        Assert.Null(Find("OneShotSound"));
+        Assert.Null(GameObject.Find("OneShotSound"));
     }
 
     [Fact]
@@ -105,7 +103,7 @@ public class GameTests
         Assert.Contains("pizza 0/2", Play("show"));
 
         // A zone with its own sound plays that one instead.
-        Find("DeathZone").GetComponent<DeathZone>().deathSnd = new AudioClip { name = "splash" };
+        GameObject.Find("DeathZone").GetComponent<DeathZone>().deathSnd = new AudioClip { name = "splash" };
         Assert.Contains("Player at (0.00, 1.00, 0.00) plays splash once", Play(toTheGap));
     }
 
@@ -127,7 +125,7 @@ public class GameTests
         var log = Play("right 120", "hover Crusher", "grab", "hover", "right 4");
         Assert.Contains("Instantiated Sparks(Clone) at (15.00, 6.00, 0.00)", log);
         Assert.Contains("Crusher at (15.00, 6.00, 0.00) plays crush once", log);
-        Assert.False(Find("Wall").activeSelf);
+        Assert.False(GameObject.Find("Wall").activeSelf);
         Assert.InRange(Position("Player").x, 14.5f, 15.5f);
         Assert.DoesNotContain("Restarting level...", Play("wait 100"));
         Assert.Contains("Restarting level...", Play("wait 20"));
@@ -147,7 +145,7 @@ public class GameTests
         log = Play("hover Crusher", "grab", "right 150");
         Assert.Equal(stopped, Position("Player"));
         Assert.Equal(badLineHeight, Position("BadLine").y);
-        Assert.False(Find("Wall").activeSelf);
+        Assert.False(GameObject.Find("Wall").activeSelf);
         Assert.Single(Regex.Matches(log, "animator trigger backflip"));
 
         log = Play("wait 30", "show");
@@ -184,7 +182,7 @@ public class GameTests
     {
         StartGame();
         Play("right 30");
-        Find("GameController").GetComponent<GameController>().Respawn();
+        GameObject.Find("GameController").GetComponent<GameController>().Respawn();
         Assert.Equal("(0.00, 1.00, 0.00)", Position("Player").ToString());
     }
 
@@ -199,7 +197,7 @@ public class GameTests
         Assert.Equal(0, Mapping("Lever"));
 
         Play("hover Dial", "turn Dial 0.7 0 0 90", "hover", "wait 60");
-        Assert.Equal("(0.00, 0.00, 0.00)", Find("Dial").transform.eulerAngles.ToString());
+        Assert.Equal("(0.00, 0.00, 0.00)", GameObject.Find("Dial").transform.eulerAngles.ToString());
         Assert.Equal(0, Mapping("Dial"));
     }
 
@@ -223,12 +221,12 @@ public class GameTests
     {
         StartGame();
         Play("hover Wheel", "turn Wheel 0.5 0 90 0", "wait 240");
-        Assert.Equal(90, Find("Wheel").transform.eulerAngles.y);
+        Assert.Equal(90, GameObject.Find("Wheel").transform.eulerAngles.y);
         Play("hover", "wait 150");
-        Assert.InRange(Find("Wheel").transform.eulerAngles.y, 1, 89);
+        Assert.InRange(GameObject.Find("Wheel").transform.eulerAngles.y, 1, 89);
         Assert.Equal(0.5f, Mapping("Wheel"));
         Play("wait 40");
-        Assert.Equal(0, Find("Wheel").transform.eulerAngles.y);
+        Assert.Equal(0, GameObject.Find("Wheel").transform.eulerAngles.y);
         Assert.Equal(0, Mapping("Wheel"));
     }
 }
