@@ -154,7 +154,7 @@ public static class Program
         goal.completeParticle = Make("Confetti").transform;
         goal.pizzaCompleteParticle = Make("PizzaParty").transform;
         var badLine = Make("BadLine", 26, 20, 70, 0.2f, true).AddComponent<BadLine>();
-        badLine.moveSpeed = 4;
+        badLine.moveSpeed = 0.25f;
         badLine.gameController = game;
         badLine.deathSnd = zap;
 

@@ -11,9 +11,9 @@ public class BadLine : MonoBehaviour
     private void Awake()
     {
         originalPos = transform.position;
-        // Duration is start height times moveSpeed, so a larger moveSpeed slows the descent to y
-        // 0. Starting at y 10 with 8 takes 80 seconds.
-        transform.DOMove(new Vector3(originalPos.x, 0, originalPos.z), originalPos.y * moveSpeed);
+        // Duration is start height over moveSpeed, so the line descends to y 0 at moveSpeed units
+        // a second.
+        transform.DOMove(new Vector3(originalPos.x, 0, originalPos.z), originalPos.y / moveSpeed);
     }
 
     private void Update()

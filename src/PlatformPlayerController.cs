@@ -68,12 +68,10 @@ public class PlatformPlayerController : MonoBehaviour
         }
 
         moveVector.y = 0;
-        // Normalizing makes horizontal speed either 0 or full speed; an axis value of 0.3 still
-        // moves at 8.
-        moveVector.Normalize();
-        moveVector *= speed;
+        // Caps horizontal speed at speed; an axis value of 0.3 moves at 0.3 of it.
+        moveVector = Vector3.ClampMagnitude(moveVector, speed);
 
-        // Applied after normalizing, so jump and fall speeds aren't scaled by speed.
+        // Applied after clamping, so jump and fall speeds aren't scaled by speed.
         moveVector.y = verticalVelocity;
         // Keeps movement in the side-view plane.
         moveVector.z = 0f;

@@ -150,10 +150,10 @@ namespace UnityEngine
             return (float)Math.Sqrt(d.x * d.x + d.y * d.y + d.z * d.z);
         }
 
-        public void Normalize()
+        public static Vector3 ClampMagnitude(Vector3 vector, float maxLength)
         {
-            float length = Distance(this, zero);
-            this = length > 1E-05f ? this * (1 / length) : zero;
+            float length = Distance(vector, zero);
+            return length > maxLength ? vector * (maxLength / length) : vector;
         }
 
         // A critically damped spring toward the target, stepped by the frame's time.

@@ -57,6 +57,11 @@ public class GameTests
         Assert.True(Position("Player").y > 2);
         Play("wait 60");
         Assert.Equal(1, Position("Player").y, 3);
+        // A half-tilted stick runs at half speed.
+        var x = Position("Player").x;
+        Input.axes["Horizontal"] = 0.5f;
+        for (int i = 0; i < 60; i++) Engine.Frame(1 / 60f);
+        Assert.Equal(x + 4, Position("Player").x, 1);
     }
 
     [Fact]
@@ -112,7 +117,7 @@ public class GameTests
     {
         StartGame();
         Play("wait 600");
-        Assert.Equal(20 - 10 / 4f, Position("BadLine").y, 1);
+        Assert.Equal(20 - 10 * 0.25f, Position("BadLine").y, 1);
         var log = Play("wait 3700");
         Assert.Contains("Restarting level...", log);
         Assert.Contains("Player at (0.00, 1.00, 0.00) plays zap once", log);
